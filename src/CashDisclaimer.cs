@@ -106,7 +106,7 @@ public class CashDisclaimer : MonoBehaviour
 
     public async Task OkDelete()
     {
-		var playerData = await CloudSaveService.Instance.Data.Player.LoadAsync(new HashSet<string> { "SaveDataCashResetDisclaimerSeen" });
+		var playerData = await CloudSaveService.Instance.Data.Player.LoadAsync(new HashSet<string> { "SaveDataCashResetDisclaimerSeen", "SaveDataCash", "SaveDataDisclaimerSeen" });
 
         if (playerData.TryGetValue("SaveDataCash", out var cash))
         {

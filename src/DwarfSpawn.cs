@@ -31,7 +31,7 @@ public class DwarfSpawn : MonoBehaviour
             DwarvesToSpawn = Dwarves;
         }
 
-		for (int i = 0; i <= DwarvesToSpawn; i++)
+		for (int i = 0; i < DwarvesToSpawn; i++)
 		{
 			Debug.Log(i.ToString() + Dwarves.ToString());
 			// Random offset of up to 200 units sideways and 25 vertically around the parent.

@@ -7,11 +7,14 @@ using Unity.Services.Lobbies.Models;
 using System.Collections;
 using System;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
 
 public class Lobbying : MonoBehaviour
 {
     public GameObject DeleteLobbyButton;
     public TMP_InputField Code;
+    public Lobby CurrentLobby;
+    public Coroutine Heartbeat;
     void Start()
     {
     }
@@ -35,8 +38,10 @@ public class Lobbying : MonoBehaviour
         var lobbyTask = LobbyService.Instance.CreateLobbyAsync(lobbyName, maxPlayers, options);
 
         var lobby = await lobbyTask;
+        CurrentLobby = lobby;
+        Debug.Log(JsonConvert.SerializeObject(lobby));
 
-        StartCoroutine(HeartbeatLobbyCoroutine(lobby.Id, 15));
+        Heartbeat = StartCoroutine(HeartbeatLobbyCoroutine(lobby.Id, 15));
 
         DeleteLobbyButton.SetActive(true);
 
@@ -58,8 +63,26 @@ public class Lobbying : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Button hook. It starts the task without awaiting it.
+    /// </summary>
+    public void CreateLobby()
+    {
+        CreateLobbyWithHeartbeatAsync();
+    }
+
     public async void DeleteLobby()
     {
+        try
+        {
+            await LobbyService.Instance.DeleteLobbyAsync(CurrentLobby.Id);
+            StopCoroutine(Heartbeat);
+            DeleteLobbyButton.SetActive(false);
+        }
+        catch (LobbyServiceException e)
+        {
+            Debug.Log(e);
+        }
     }
 
     /// <summary>
@@ -69,7 +92,7 @@ public class Lobbying : MonoBehaviour
     {
         try
         {
-            await LobbyService.Instance.JoinLobbyByCodeAsync(Code.text);
+            CurrentLobby = await LobbyService.Instance.JoinLobbyByCodeAsync(Code.text);
         }
         catch (LobbyServiceException e)
         {
@@ -83,7 +106,7 @@ public class Lobbying : MonoBehaviour
         {
             string playerId = AuthenticationService.Instance.PlayerId;
 
-            await LobbyService.Instance.RemovePlayerAsync("lobbyId", playerId);
+            await LobbyService.Instance.RemovePlayerAsync(CurrentLobby.Id, playerId);
         }
         catch (LobbyServiceException e)
         {

@@ -208,7 +208,7 @@ Debug.Log("Saving Data Lol");
             }
             if (LoadedData.TryGetValue("SaveDataCashResetDisclaimerSeen", out var CashResetDisclaimerSeenValue))
             {
-                Debug.Log($"CostumeShopUnlocked value: {FirstTimeUnlockHatShopValue.Value.GetAs<bool>()}");
+                Debug.Log($"CostumeShopUnlocked value: {CashResetDisclaimerSeenValue.Value.GetAs<bool>()}");
                 CashResetDisclaimerSeen = CashResetDisclaimerSeenValue.Value.GetAs<bool>();
             }
     }

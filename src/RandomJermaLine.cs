@@ -20,6 +20,6 @@ public class RandomJermaLine : MonoBehaviour
 
     public void ThanksForPurchase()
     {
-        
+        JermaText.text = "Thanks for your purchase!";
     }
 }
