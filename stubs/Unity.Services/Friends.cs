@@ -9,7 +9,14 @@ namespace Unity.Services.Friends
     {
         public static FriendsService Instance { get; } = new FriendsService();
 
-        public IReadOnlyList<string> Friends => ServicesState.Player() != null ? new List<string>() : null;
+        public IReadOnlyList<string> Friends
+        {
+            get
+            {
+                ServicesState.Player();
+                return new List<string>();
+            }
+        }
     }
 }
 

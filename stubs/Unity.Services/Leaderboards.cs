@@ -67,8 +67,8 @@ namespace Unity.Services.Leaderboards
         {
             int limit = (options ?? new GetPlayerRangeOptions()).RangeLimit;
             var ranked = Ranked(leaderboardId);
-            int first = System.Math.Max(0, Place(ranked) - limit);
-            return new LeaderboardScores { Results = ranked.Skip(first).Take(Place(ranked) - first + limit + 1).ToList() };
+            int place = Place(ranked), first = System.Math.Max(0, place - limit);
+            return new LeaderboardScores { Results = ranked.Skip(first).Take(place - first + limit + 1).ToList() };
         });
     }
 }

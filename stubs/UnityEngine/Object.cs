@@ -120,10 +120,6 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
-    {
-    }
-
     public class Coroutine
     {
         internal MonoBehaviour owner;
@@ -133,7 +129,7 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         internal bool started;
 

@@ -70,7 +70,11 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine(message ?? "Null");
+        public static void Log(object message)
+        {
+            if (message is Exception exception) LogException(exception);
+            else Console.WriteLine(message ?? "Null");
+        }
 
         public static void LogException(Exception exception) => Console.WriteLine(exception.GetType().Name + ": " + exception.Message);
     }
