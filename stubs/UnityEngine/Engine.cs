@@ -23,9 +23,6 @@ namespace UnityEngine
         static readonly LoopContext context = new LoopContext();
         static long now, frames;
 
-        /// <summary>Game time in seconds.</summary>
-        public static double time => now / 1000.0;
-
         public static IEnumerable<GameObject> Objects => objects.Where(o => o.alive);
 
         /// <summary>Ends the world: every object is destroyed and the clock starts again.</summary>
