@@ -145,7 +145,9 @@ public static class Bench
         lobbying.DeleteLobbyButton = Make("DeleteLobbyButton", false);
         lobbying.Code = Input("Lobbying");
 
-        Script<PersonalScore>("PersonalScore").ScoreText = Label("PersonalScore");
+        var score = Script<PersonalScore>("PersonalScore");
+        score.ScoreText = Label("PersonalScore");
+        score.NotLoggedInObj = Make("NotLoggedInScore", false);
         var welcome = Script<RandomJermaLine>("RandomJermaLine");
         welcome.JermaText = Label("RandomJermaLine");
         welcome.JermaWelcomeStrings = new[] { "Welcome back!", "Click me!" };

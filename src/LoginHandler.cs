@@ -93,6 +93,9 @@ public class LoginHandler : MonoBehaviour
     /// </summary>
     async Task SignInCachedUserAsync()
     {
+        // The service can't be used before the initialisation that Awake started has finished.
+        await UnityServices.InitializeAsync();
+
         // Check if a cached player already exists by checking if the session token exists
         if (!AuthenticationService.Instance.SessionTokenExists)
         {

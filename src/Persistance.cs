@@ -33,6 +33,7 @@ public class Persistance : MonoBehaviour
     public bool[] HatsUnlocked;
     public int CurrentHatSelected;
     public bool CashResetDisclaimerSeen = false;
+    public bool DataLoaded = false;
 
     /// <summary>
     /// Services must be initialised before the Cloud Save and Leaderboards calls. Awake returns at
@@ -77,11 +78,14 @@ public class Persistance : MonoBehaviour
     }
 
     /// <summary>
-    /// Saves one second after start, then every 180 seconds for the life of the object.
+    /// Saves one second after start, or once LoadData has applied the save if that is later, then
+    /// every 180 seconds for the life of the object. After a failed load it never saves, so the
+    /// defaults are not written over the player's progress.
     /// </summary>
     private IEnumerator SaveDataCoroutine()
     {
         yield return new WaitForSeconds(1);
+        yield return new WaitUntil(() => DataLoaded);
         while (true)
         {
             SaveData(Cash, Multiplier, Dwarves, MultiplierCost, DwarfCost, CostumeShopUnlocked, FirstTimeUnlockCostumeShop, CostumesUnlocked, HatShopUnlocked, HatsUnlocked, FirstTimeUnlockHatShop);
@@ -211,6 +215,7 @@ Debug.Log("Saving Data Lol");
                 Debug.Log($"CostumeShopUnlocked value: {CashResetDisclaimerSeenValue.Value.GetAs<bool>()}");
                 CashResetDisclaimerSeen = CashResetDisclaimerSeenValue.Value.GetAs<bool>();
             }
+            DataLoaded = true;
     }
 
     public void OnClick()

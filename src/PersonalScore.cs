@@ -7,6 +7,7 @@ using Unity.Services.Core;
 using Unity.Services.Leaderboards.Exceptions;
 using Unity.Services.Leaderboards.Models;
 using Newtonsoft.Json;
+using System.Threading.Tasks;
 
 /// <summary>
 /// Shows the player's "TopClickScore" entry after submitting the current Cash.
@@ -18,24 +19,39 @@ public class PersonalScore : MonoBehaviour
     public GameObject NotLoggedInObj;
     public GameObject Persistance;
     // Start is called before the first frame update
-    void Start()
+    async void Start()
     {
         Persistance = GameObject.Find("Persistance");
-        // Both calls are async void and not awaited, so the read may finish before the submit and
-        // show the older score.
-        AddScore();
-        GetPlayerScore();
+        // The read waits for the submit, so it shows the score just sent; it runs even when the
+        // submit fails.
+        try
+        {
+            await AddScore();
+        }
+        finally
+        {
+            GetPlayerScore();
+        }
     }
 
     public async void GetPlayerScore()
     {
+        try
+        {
             var response = await LeaderboardsService.Instance.GetPlayerScoreAsync("TopClickScore");
             Debug.Log(JsonConvert.SerializeObject(response));
             // Shown with two decimals: 1234.5 becomes "1234.50".
             ScoreText.text = response.Score.ToString("F2");
+        }
+        catch (RequestFailedException e)
+        {
+            // No signed-in player, or no entry yet.
+            NotLoggedInObj.SetActive(true);
+            Debug.LogException(e);
+        }
     }
 
-    public async void AddScore()
+    public async Task AddScore()
     {
         await LeaderboardsService.Instance.AddPlayerScoreAsync("TopClickScore", Persistance.GetComponent<Persistance>().Cash);
     }

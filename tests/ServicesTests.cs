@@ -55,6 +55,7 @@ public class ServicesTests : BenchTest
     public void J13_SavesAfterOneSecondThenEvery180AndLoadsAtStart()
     {
         As("saver");
+        Restart();
         Game.Cash = 12.5;
         Run("wait 1");
         Assert.Equal(11, Cloud().Count);
@@ -67,6 +68,11 @@ public class ServicesTests : BenchTest
         Run("click SaveGameManually SaveDataClick");
         Restart();
         Assert.Equal((99.0, 3), (Game.Cash, Game.Dwarves));
+        Run("click AccountUIOpen SignOut");
+        Restart();
+        As("saver", "Login");
+        Run("wait 1");
+        Assert.Equal(99, Cloud()["SaveDataCash64bit"].Value.GetAs<double>());
     }
 
     [Fact]
@@ -120,6 +126,7 @@ public class ServicesTests : BenchTest
     [Fact]
     public void J16_LeaderboardRowsAndTheOwnScore()
     {
+        Assert.True(Shown("NotLoggedInScore"));
         As("alice");
         Game.Cash = 100;
         Run("wait 10");
