@@ -1,5 +1,5 @@
 // The start: builds the one bench scene with every script of src/ and reads commands from standard
-// input, as DESIGN.md and README.md say.
+// input, as README.md says.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,11 +4,11 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs J1-J10: the clicker, its shops and its screens.</summary>
+/// <summary>The clicker, its shops and its screens.</summary>
 public class GameTests : BenchTest
 {
     [Fact]
-    public void J1_ClickingTheCharacterEarnsTheMultiplier()
+    public void ClickingTheCharacterEarnsTheMultiplier()
     {
         Assert.Contains("CashText: Cash: $2.00", Run("click ClickDude YouClickedTheDude", "click ClickDude YouClickedTheDude"));
         Game.Multiplier = 3;
@@ -17,7 +17,7 @@ public class GameTests : BenchTest
     }
 
     [Fact]
-    public void J2_MultiplierPriceRisesAndTheShopkeeperAngersWithoutCash()
+    public void MultiplierPriceRisesAndTheShopkeeperAngersWithoutCash()
     {
         Game.Cash = 40;
         Run("click ClickDude PurchaseMultiplier");
@@ -30,7 +30,7 @@ public class GameTests : BenchTest
     }
 
     [Fact]
-    public void J3_EachDwarfCostsTenMoreThanTheLast()
+    public void EachDwarfCostsTenMoreThanTheLast()
     {
         Game.Cash = 35;
         Run("click ClickDude PurchaseDwarves", "click ClickDude PurchaseDwarves", "click ClickDude PurchaseDwarves");
@@ -41,7 +41,7 @@ public class GameTests : BenchTest
     }
 
     [Fact]
-    public void J4_TypedQuantityBuysThatMany()
+    public void TypedQuantityBuysThatMany()
     {
         Game.Cash = 97.5;
         Run("type BuyMultipleDwarves 3", "click BuyMultipleDwarves OnClick", "type BuyMultipleMultipliers 2", "click BuyMultipleMultipliers OnClick");
@@ -53,7 +53,7 @@ public class GameTests : BenchTest
     }
 
     [Fact]
-    public void J5_DwarvesMineEverySecondAndStandOnScreenUpToFifteen()
+    public void DwarvesMineEverySecondAndStandOnScreenUpToFifteen()
     {
         Assert.Equal(0, Bench.Get<Transform>("DwarfParent").childCount);
         Game.Dwarves = 20;
@@ -66,7 +66,7 @@ public class GameTests : BenchTest
     }
 
     [Fact]
-    public void J6_ShopsUnlockForTheirPriceAndGreetOnce()
+    public void ShopsUnlockForTheirPriceAndGreetOnce()
     {
         As("shopper");
         Game.Cash = 4999;
@@ -99,7 +99,7 @@ public class GameTests : BenchTest
     }
 
     [Fact]
-    public void J7_CostumesAreBoughtThenEquippedAndWorn()
+    public void CostumesAreBoughtThenEquippedAndWorn()
     {
         Game.Cash = 150;
         Run("click SelectorCostumeShop2 OnClick", "click SelectorCostumeShop1 OnClick");
@@ -118,7 +118,7 @@ public class GameTests : BenchTest
     }
 
     [Fact]
-    public void J8_HatsAreBoughtThenEquippedAndWorn()
+    public void HatsAreBoughtThenEquippedAndWorn()
     {
         Game.Cash = 500;
         Run("click SelectorHatShop2 OnClick", "click SelectorHatShop1 OnClick", "click SelectorHatShop1 OnClick");
@@ -129,7 +129,7 @@ public class GameTests : BenchTest
     }
 
     [Fact]
-    public void J9_ScreensChangeAfterTheirTransitions()
+    public void ScreensChangeAfterTheirTransitions()
     {
         Assert.Contains(Text("LoadScreenPassby"), Bench.Get<LoadScreenPassby>("LoadScreenPassby").LoadingStrings);
         Assert.Contains(Text("RandomJermaLine"), Bench.Get<RandomJermaLine>("RandomJermaLine").JermaWelcomeStrings);
@@ -150,7 +150,7 @@ public class GameTests : BenchTest
     }
 
     [Fact]
-    public void J10_LinksOpenAndOnlyTheAccessCodeLoadsItsScene()
+    public void LinksOpenAndOnlyTheAccessCodeLoadsItsScene()
     {
         var printed = Run("click BugReport ReportBugClick", "click BugReport AddMeToTheGameClick", "click BugReport SubmissionBoxClick", "click AccessCode nocode");
         Assert.Equal(4, printed.Split('\n').Count(line => line.StartsWith("OpenURL https://")));

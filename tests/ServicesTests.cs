@@ -6,11 +6,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs J11-J18: account, cloud save, leaderboard, friends and lobbies.</summary>
+/// <summary>Account, cloud save, leaderboard, friends and lobbies.</summary>
 public class ServicesTests : BenchTest
 {
     [Fact]
-    public void J11_SignUpAndLoginShowErrorsAndTheNextRunIsSignedIn()
+    public void SignUpAndLoginShowErrorsAndTheNextRunIsSignedIn()
     {
         As("alice", "SignUp", "pw1");
         Assert.Matches("^alice#[0-9]{4}$", Text("GetUsernameText"));
@@ -32,7 +32,7 @@ public class ServicesTests : BenchTest
     }
 
     [Fact]
-    public void J12_AccountPanelPasswordChangeAndSignOut()
+    public void AccountPanelPasswordChangeAndSignOut()
     {
         Run("click AccountUIOpen Click");
         Assert.True(Shown("LoginPanel"));
@@ -52,7 +52,7 @@ public class ServicesTests : BenchTest
     }
 
     [Fact]
-    public void J13_SavesAfterOneSecondThenEvery180AndLoadsAtStart()
+    public void SavesAfterOneSecondThenEvery180AndLoadsAtStart()
     {
         As("saver");
         Restart();
@@ -76,7 +76,7 @@ public class ServicesTests : BenchTest
     }
 
     [Fact]
-    public void J14_DeleteAccountWipesTheCloudAndStartsAgain()
+    public void DeleteAccountWipesTheCloudAndStartsAgain()
     {
         As("deleter");
         Game.Cash = 500;
@@ -102,7 +102,7 @@ public class ServicesTests : BenchTest
     }
 
     [Fact]
-    public void J15_CashDisclaimerResetsOnceAndVerifiesTheFlag()
+    public void CashDisclaimerResetsOnceAndVerifiesTheFlag()
     {
         As("veteran");
         Game.Cash = 80;
@@ -124,7 +124,7 @@ public class ServicesTests : BenchTest
     }
 
     [Fact]
-    public void J16_LeaderboardRowsAndTheOwnScore()
+    public void LeaderboardRowsAndTheOwnScore()
     {
         Assert.True(Shown("NotLoggedInScore"));
         As("alice");
@@ -143,7 +143,7 @@ public class ServicesTests : BenchTest
     }
 
     [Fact]
-    public void J17_FriendsTabOpensForSignedInPlayersOnly()
+    public void FriendsTabOpensForSignedInPlayersOnly()
     {
         Run("click FriendsTabOpenScript OnClick");
         Assert.True(Shown("NotLoggedInTab"));
@@ -158,7 +158,7 @@ public class ServicesTests : BenchTest
     }
 
     [Fact]
-    public void J18_LobbyIsCreatedJoinedLeftAndDeleted()
+    public void LobbyIsCreatedJoinedLeftAndDeleted()
     {
         As("host");
         var created = Run("click Lobbying CreateLobby");
