@@ -70,11 +70,11 @@ public class CashDisclaimer : MonoBehaviour
 	/// <summary>
 	/// Writes only the disclaimer flag; other cloud keys are left alone.
 	/// </summary>
-	public async Task SaveData(bool CashDisclaimer)
+	public async Task SaveData(bool DisclaimerSeen)
     {
         Debug.Log("Saving Data Lol");
         var playerData = new Dictionary<string, object>{
-        { "SaveDataCashResetDisclaimerSeen", CashDisclaimer }
+        { "SaveDataCashResetDisclaimerSeen", DisclaimerSeen }
         };
         await CloudSaveService.Instance.Data.Player.SaveAsync(playerData);
     }
@@ -113,7 +113,7 @@ public class CashDisclaimer : MonoBehaviour
 			await CloudSaveService.Instance.Data.Player.DeleteAsync("SaveDataCash");
 		}
 
-		if (playerData.TryGetValue("SaveDataDisclaimerSeen", out var CashSave))
+		if (playerData.TryGetValue("SaveDataDisclaimerSeen", out var DisclaimerSeen))
         {
 			await CloudSaveService.Instance.Data.Player.DeleteAsync("SaveDataDisclaimerSeen");
 		}

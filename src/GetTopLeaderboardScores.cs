@@ -31,7 +31,7 @@ public class GetTopLeaderboardScores : MonoBehaviour
         ScoreTextCash.text = "$" + scoresResponse.Results[0].Score.ToString("F2");
     }
 
-    IEnumerator Example()
+    IEnumerator GetScoreAfterSignIn()
     {
         Debug.Log("Waiting for account login...");
         // Checks every frame until sign-in; without sign-in the score is never fetched.
@@ -41,7 +41,7 @@ public class GetTopLeaderboardScores : MonoBehaviour
     }
     private void Start()
     {
-       StartCoroutine(Example());
+       StartCoroutine(GetScoreAfterSignIn());
       
     }
    
