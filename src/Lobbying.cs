@@ -35,9 +35,7 @@ public class Lobbying : MonoBehaviour
         var maxPlayers = 2;
         var options = new CreateLobbyOptions();
 
-        var lobbyTask = LobbyService.Instance.CreateLobbyAsync(lobbyName, maxPlayers, options);
-
-        var lobby = await lobbyTask;
+        var lobby = await LobbyService.Instance.CreateLobbyAsync(lobbyName, maxPlayers, options);
         CurrentLobby = lobby;
         Debug.Log(JsonConvert.SerializeObject(lobby));
 
